@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class CheckRotation : MonoBehaviour {
+
+    public static bool rotationOK;
+    float waitTime = 3f;
+
+
+    void FixedUpdate()
+    {
+
+        waitTime -= Time.timeScale;
+        if (waitTime <0)
+        {
+            if (gameObject.transform.rotation.z > 1f)
+        {
+            rotationOK = true;
+            waitTime = 3f;
+        }
+        else
+        {
+            rotationOK = false;
+        }
+        }
+        
+    }
+}

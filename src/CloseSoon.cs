@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class CloseSoon : MonoBehaviour {
+
+	public void Close()
+    {
+        SoonItem.closeAnim = true;
+    }
+
+    public void Open()
+    {
+        SoonItem.openAnim = true;
+
+      
+    }
+    
+}

@@ -1,0 +1,60 @@
+using System;
+using UnityEngine;
+
+public class Coin6Controller : MonoBehaviour {
+    GameObject checkCoin;
+    float vt;
+    public static float coinNum;
+    GameObject btnCoin;
+    Animator anicheckCoin;
+    public static bool runAnim;
+    AudioSource ASource;
+    public AudioClip AuClip;
+    Vector3 pos0;
+    Vector3 pos1;
+    CoinManager coinManager;
+    // Use this for initialization
+    void Start () {
+        coinNum = 1;
+        checkCoin = GameObject.Find("CheckCoin");
+        btnCoin = GameObject.Find("Img_coinNum0");
+        anicheckCoin = btnCoin.GetComponent<Animator>();
+
+        string g = gameObject.name;
+        vt = float.Parse(g);
+
+        runAnim = true;
+        coinManager = FindObjectOfType <CoinManager>();
+        
+    }
+	
+	// Update is called once per frame
+	void Update () {
+        Vector3 Pos = checkCoin.transform.position - transform.position;
+        Pos.Normalize();
+        transform.Translate(Pos * vt * 1);
+
+        pos0 = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        pos1 = new Vector3(checkCoin.transform.position.x, checkCoin.transform.position.y, transform.position.z);
+        if (Vector3.Distance(pos1, pos0) <= 0.3f)
+        {
+            if (vt == 5.5f)
+            {
+                anicheckCoin.SetBool("isRun6", true);
+                
+            }
+            if (Pn_LoadItem.doubleOK)
+            {
+                coinManager.AddPoints(2);
+            }
+            else
+            {
+                coinManager.AddPoints(1);
+            }
+
+
+            Destroy(gameObject);
+            GC.Collect();
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using System.Collections;
+
+public class LevelManager : MonoBehaviour {
+    public GameObject ManaFullEffect;
+    public Transform manaSlider;
+    public static bool checkIsKinematic = false;
+    void Start () {
+        manaSlider = GameObject.Find("Sld_Mana").transform;
+	}
+	
+	public void FullMana () {
+        StopCoroutine("FullManaCo");
+    }
+    public IEnumerator FullManaCo()
+    {
+        yield return new WaitForSeconds(5f);
+        Instantiate(ManaFullEffect, new Vector3(manaSlider.position.x, manaSlider.position.y, manaSlider.position.z), Quaternion.identity);
+    }
+
+    public void WingFly()
+    {
+        StopCoroutine("WingFlyCo");
+    }
+
+    public IEnumerator WingFlyCo()
+    {
+        yield return new WaitForSeconds(2f);
+    }
+        
+}
