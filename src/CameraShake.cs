@@ -144,7 +144,7 @@ public class CameraShake : MonoBehaviour
     // ------ SHAKE Y ----- //
 
 
-    void Skip()
+    public void Skip()
     {
         if (Time.timeScale == 0)
         {
