@@ -660,6 +660,7 @@ public class ClipController : MonoBehaviour
             }
 
         }
+        HouseCheckScript.housed = true;
     }
 
     public void ButtonClick()

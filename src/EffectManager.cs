@@ -35,6 +35,7 @@ public class EffectManager : MonoBehaviour {
         EcheckSatellite_1 = false;
         EcheckUfo = false;
         EcheckUfo2 = false;
+        EcheckPoint120Par = false;
     }
 	
 	// Update is called once per frame

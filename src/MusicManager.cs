@@ -29,6 +29,23 @@ public class MusicManager : MonoBehaviour
         }
     }
 
+    public void ToggleMusic(bool isOn)
+    {
+        if (isOn)
+        {
+            AS_background.Play();
+        }
+        else
+        {
+            AS_background.Pause();
+        }
+    }
+
+    // Every sound reads Effect: 0 plays it, 1 pauses it.
+    public void ToggleEffect(bool isOn)
+    {
+        PlayerPrefs.SetFloat("Effect", isOn ? 0 : 1);
+    }
 
 
 
