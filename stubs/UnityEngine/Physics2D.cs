@@ -1,7 +1,8 @@
 // A plain stand-in for the Unity engine (not a rebuild): plain 2D box physics. Boxes stay
 // axis-aligned. Each step moves the non-kinematic bodies by gravity and velocity, swept so that a
 // fast body cannot pass through a box; a body that meets an enabled non-trigger box stops against it
-// (resting on top when falling), and both objects get OnCollisionEnter2D once per new contact.
+// (resting on top when falling; one that sinks into a box below its centre is pushed back on top),
+// and both objects get OnCollisionEnter2D once per new contact.
 using System;
 using System.Collections.Generic;
 
@@ -15,6 +16,7 @@ namespace UnityEngine
         public Vector2 velocity;
         public float gravityScale = 1f;
         public float mass = 1f;
+        public float drag;
         Vector2 force;
 
         public void AddForce(Vector2 f, ForceMode2D mode)
@@ -74,6 +76,7 @@ namespace UnityEngine
             foreach (var body in bodies)
             {
                 body.velocity = body.velocity + new Vector2(0, gravity * body.gravityScale * dt) + body.TakeForce() / body.mass * dt;
+                body.velocity = body.velocity * (1f / (1f + dt * body.drag));
                 var own = body.GetComponent<BoxCollider2D>();
                 Vector3 p = body.transform.position;
                 if (own == null || !solids.Contains(own))
@@ -118,12 +121,14 @@ namespace UnityEngine
                 if (across > -eps) continue;
                 float a = axis == 1 ? p.y : p.x, b = axis == 1 ? q.y : q.x;
                 float reach = axis == 1 ? (own.size.y + other.size.y) / 2 : (own.size.x + other.size.x) / 2;
-                // Gap between the facing sides, measured in the direction of motion.
+                // Gap between the facing sides, measured in the direction of motion. A body that
+                // already sinks into a box below its centre is pushed back out on top of it.
                 float gap = delta < 0 ? (a - b) - reach : (b - a) - reach;
-                if (gap < -eps || gap > Math.Abs(delta)) continue;
+                bool pushedOut = axis == 1 && gap < -eps && (delta < 0 ? a > b : a < b);
+                if (gap < -eps && !pushedOut || gap > Math.Abs(delta)) continue;
                 float allowed = delta < 0 ? -gap : gap;
                 met.Add((other, allowed));
-                if (Math.Abs(allowed) < Math.Abs(best)) best = allowed;
+                if (delta < 0 ? allowed > best : allowed < best) best = allowed;
             }
             foreach (var (other, allowed) in met)
                 if (Math.Abs(allowed - best) < eps) hits.Add(other);

@@ -1,0 +1,21 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+// The host: loads the scene, then runs one command a line from standard input until the input ends
+// or the game quits. The prefs are saved at the end.
+static class Program
+{
+    static void Main()
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        var game = new Game(Console.Out);
+        string line;
+        while (!Host.quit && (line = Console.ReadLine()) != null)
+        {
+            game.Execute(line);
+        }
+        PlayerPrefs.Save();
+    }
+}
