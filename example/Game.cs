@@ -14,6 +14,10 @@ public class Game
     public const string SceneName = "Tower";
 
     readonly TextWriter output;
+    // Frames keep to real time (60 a second) when a player is at the keyboard; tests run them at once.
+    public bool realTime;
+    readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+    double next;
     Scene scene;
     readonly List<Clip> clips = new List<Clip>();
 
@@ -21,6 +25,7 @@ public class Game
     {
         this.output = output;
         Host.LoadScene(SceneName, () => scene = new Scene());
+        Frame();
     }
 
     // One command: a click, "wait S", "state" or "show NAME". One frame runs after each.
@@ -56,6 +61,12 @@ public class Game
 
     public void Frame()
     {
+        if (realTime)
+        {
+            next += Host.frameTime;
+            int ahead = (int)((next - clock.Elapsed.TotalSeconds) * 1000);
+            if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+        }
         Host.Frame();
         Events();
     }

@@ -10,7 +10,7 @@ static class Program
     {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-        var game = new Game(Console.Out);
+        var game = new Game(Console.Out) { realTime = true };
         string line;
         while (!Host.quit && (line = Console.ReadLine()) != null)
         {
