@@ -82,6 +82,7 @@ public class CameraShake : MonoBehaviour
     void StopShake()
     {
         CancelInvoke("DoShake");
+        CancelInvoke("StopShake");
         mainCam.transform.localPosition = new Vector3(0f, 0f, -725.615f);
 
         if (Time.timeScale == 0)

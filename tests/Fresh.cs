@@ -114,6 +114,16 @@ class Player
         return output.ToString();
     }
 
+    // The network check answers in real time, so frames keep a real pace until it has.
+    public void AwaitNetworkCheck(Func<bool> answered)
+    {
+        for (int i = 0; i < 1000 && !answered(); i++)
+        {
+            game.Frame();
+            System.Threading.Thread.Sleep(10);
+        }
+    }
+
     public static T[] All<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>(); }
 
     public static int Count(string name) { return All<Transform>().Count(t => t.name == name); }

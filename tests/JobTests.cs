@@ -335,27 +335,19 @@ public class JobTests
         {
             HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
             var up = new Player();
-            AwaitAnswer(up, () => TestNetwork.current.checkNet);
+            up.AwaitNetworkCheck(() => TestNetwork.current.checkNet);
+            Assert.True(TestNetwork.current.checkNet);
             Assert.True(Shown("DotNet"));
             listener.Stop();
             var down = new Player();
-            AwaitAnswer(down, () => !Shown("DotNet"));
+            down.AwaitNetworkCheck(() => !Shown("DotNet"));
+            Assert.False(Shown("DotNet"));
             Assert.False(TestNetwork.current.checkNet);
         }
         finally
         {
             listener.Stop();
             HttpClient.DefaultProxy = proxy;
-        }
-    }
-
-    // The check answers in real time, so frames run at a real pace until it has.
-    static void AwaitAnswer(Player p, Func<bool> answered)
-    {
-        for (int i = 0; i < 1000 && !answered(); i++)
-        {
-            p.game.Frame();
-            Thread.Sleep(10);
         }
     }
 
