@@ -23,6 +23,9 @@ public class Game
 
     public Game(TextWriter output)
     {
+        // The scripts parse numbers from names ("0.33"): the host runs in the invariant culture.
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         this.output = output;
         Host.LoadScene(SceneName, () => scene = new Scene());
         Frame();
@@ -84,7 +87,7 @@ public class Game
 
     void Show(string name)
     {
-        var go = scene.objects.FirstOrDefault(o => o.name == name) ?? GameObject.Find(name);
+        var go = GameObject.Find(name) ?? scene.objects.FirstOrDefault(o => o.name == name);
         if (go == null)
         {
             output.WriteLine(name + " not found");

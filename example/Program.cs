@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using UnityEngine;
 
 // The host: loads the scene, then runs one command a line from standard input until the input ends
@@ -8,8 +7,6 @@ static class Program
 {
     static void Main()
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         var game = new Game(Console.Out) { realTime = true };
         string line;
         while (!Host.quit && (line = Console.ReadLine()) != null)
