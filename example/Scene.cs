@@ -23,7 +23,9 @@ class Scene
 
     public Scene()
     {
-        // Ground: the yard, and one ground house "0" for each house style.
+        // Ground: the yard, and one ground house "0" for each house style. The ground house's box is
+        // one unit high like a big house's: a new game's first house raises the rig by half the
+        // height of the box the last game landed on, and the ground must stay in view after that.
         var yard = Obj("Yard", null, 0, -3.94f, true, "yardHouse");
         Box(yard, 40, 1);
         var grounds = new GameObject[5];
@@ -273,6 +275,7 @@ class Scene
         {
             var house = Prefab(tag);
             house.tag = tag;
+            // Drag keeps a house held by the crane from gathering speed: its body falls between frames.
             house.AddComponent<Rigidbody2D>().drag = 1f;
             Box(house, tag == "smallHouse" ? 1.25f : 1.9f, height);
             house.AddComponent<SpriteRenderer>();
