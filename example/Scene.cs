@@ -571,11 +571,12 @@ class Scene
         return prefab;
     }
 
-    // Six coins, each named by its speed (the scripts parse the name), all reaching CheckCoin.
+    // Six coins, each named by its speed in units a second (the scripts parse the name), all
+    // reaching CheckCoin. The coins at 4.6 and 5.5 start the counter's animations.
     GameObject Coins<T>(string name) where T : MonoBehaviour, new()
     {
         var prefab = Lifetime(Prefab(name), 5f);
-        foreach (var speed in new[] { "0.3", "0.33", "0.36", "0.39", "0.42", "0.45" })
+        foreach (var speed in new[] { "4.6", "4.8", "5", "5.2", "5.5", "5.8" })
         {
             var coin = new GameObject(speed);
             coin.transform.parent = prefab.transform;

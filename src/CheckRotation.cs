@@ -9,10 +9,10 @@ public class CheckRotation : MonoBehaviour {
     void FixedUpdate()
     {
 
-        waitTime -= Time.timeScale;
+        waitTime -= Time.fixedDeltaTime;
         if (waitTime <0)
         {
-            if (gameObject.transform.rotation.z > 1f)
+            if (gameObject.transform.eulerAngles.z > 1f)
         {
             rotationOK = true;
             waitTime = 3f;

@@ -35,7 +35,7 @@ public class CoinController : MonoBehaviour
     {
        Vector3 Pos = checkCoin.transform.position - transform.position;
         Pos.Normalize();
-        transform.Translate(Pos * vt * 1);
+        transform.Translate(Pos * Mathf.Min(vt * Time.deltaTime, Vector3.Distance(checkCoin.transform.position, transform.position)));
 
         pos0 = new Vector3(transform.position.x, transform.position.y, transform.position.z);
         pos1 = new Vector3(checkCoin.transform.position.x, checkCoin.transform.position.y, transform.position.z);

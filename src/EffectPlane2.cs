@@ -1,5 +1,5 @@
 /*
- * Moves the object left in its local space, 0.4 units a second, while EcheckPlane2 is set. It is
+ * Moves the object right in its local space, 0.4 units a second, while EcheckPlane2 is set. It is
  * destroyed only at world x >= 10.
  */
 using UnityEngine;
@@ -16,7 +16,7 @@ public class EffectPlane2 : MonoBehaviour {
 	void Update () {
 
         if(EffectManager.EcheckPlane2){
-            transform.Translate(Vector3.left * speed * Time.deltaTime);
+            transform.Translate(Vector3.right * speed * Time.deltaTime);
         }
 
         if (transform.position.x >= 10){

@@ -478,7 +478,7 @@ public class HouseFloor : MonoBehaviour {
                     if(zRoo > 5f && zRoo < 355f ){
                         zOK = false;
                         waitTime2 = currentTime * 2;
-                    }else if((zRoo <= 5f && zRoo > -5f) || (zRoo >= 355f && zRoo < 360f) && ItemSkillManager.doneList == false && SliderMana.Done == false){
+                    }else if(((zRoo <= 5f && zRoo > -5f) || (zRoo >= 355f && zRoo < 360f)) && ItemSkillManager.doneList == false && SliderMana.Done == false){
                         zOK = true;
                         waitTime2 = currentTime;
                         waitTime = currentTime;

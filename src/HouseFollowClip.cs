@@ -12,12 +12,15 @@ public class HouseFollowClip : MonoBehaviour {
 
     void Start(){
         PlayGame = GameObject.Find("PlayGame");
-        if (SoonItem.SoonDone == true && PlayGame.activeInHierarchy == true && HouseFloor.OnGameOver == false){
+        if (SoonItem.SoonDone == true && PlayGame != null && PlayGame.activeInHierarchy == true && HouseFloor.OnGameOver == false){
             clipCheck = GameObject.FindGameObjectWithTag("ClipCheck").transform; 
         }
     }
 
     void Update () {
+        if(clipCheck == null && HouseCheckScript.housed == true && HouseFloor.OnGameOver == false){
+            clipCheck = GameObject.FindGameObjectWithTag("ClipCheck").transform;
+        }
         if (SoonItem.numHouse > 0) {
        	    if (SoonItem.SoonDone == true) {
             if(HouseCheckScript.housed == true && HouseFloor.OnGameOver == false){

@@ -112,7 +112,10 @@ public class ItemSkillManager : MonoBehaviour
             {
                 pnAimItem.SetActive(false);
             }
-            pnAimItem.SetActive(true);
+            else
+            {
+                pnAimItem.SetActive(true);
+            }
 
             waitTime -= Time.deltaTime;
 
@@ -420,7 +423,7 @@ public class ItemSkillManager : MonoBehaviour
                         for (int i = 1; i < HouseFloor.maxIdHouse; i++)
                         {
                             GameObject Mn = GameObject.Find("" + i);
-                            if (int.Parse(Mn.name) > SoonItem.numHouse + 1 && int.Parse(Mn.name) > yArr)
+                            if (Mn != null && int.Parse(Mn.name) > SoonItem.numHouse + 1 && int.Parse(Mn.name) > yArr)
                             {
 
                                 if (Mn != null)
@@ -441,7 +444,7 @@ public class ItemSkillManager : MonoBehaviour
                         for (int i2 = 1; i2 <= HouseFloor.maxIdHouse; i2++)
                         {
                             GameObject Mn = GameObject.Find("" + i2);
-                            if (int.Parse(Mn.name) > SoonItem.numHouse + 1 && int.Parse(Mn.name) > yArr)
+                            if (Mn != null && int.Parse(Mn.name) > SoonItem.numHouse + 1 && int.Parse(Mn.name) > yArr)
                             {
                                 if (Mn != null)
                                 {

@@ -10,7 +10,7 @@ public class LevelManager : MonoBehaviour {
 	}
 	
 	public void FullMana () {
-        StopCoroutine("FullManaCo");
+        StartCoroutine("FullManaCo");
     }
     public IEnumerator FullManaCo()
     {
@@ -20,7 +20,7 @@ public class LevelManager : MonoBehaviour {
 
     public void WingFly()
     {
-        StopCoroutine("WingFlyCo");
+        StartCoroutine("WingFlyCo");
     }
 
     public IEnumerator WingFlyCo()

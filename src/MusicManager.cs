@@ -16,7 +16,7 @@ public class MusicManager : MonoBehaviour
         AS_background = this.gameObject.AddComponent<AudioSource>();
         AS_background.clip = Au_background;
         AS_background.maxDistance = 7500;
-        AS_background.loop = false;
+        AS_background.loop = true;
         AS_background.volume = 1f;
 
         if (tgl_music.isOn)

@@ -71,7 +71,7 @@ public class PauseManager : MonoBehaviour {
 		pauseScreen.GetComponent<Animator> ().enabled = true;
 		pnSound.GetComponent<Animator> ().enabled = true;
 		Time.timeScale = 1f;
-		PlayerPrefs.SetFloat ("numInter", UIManager.numInter++);
+		PlayerPrefs.SetFloat ("numInter", ++UIManager.numInter);
 		StartCoroutine ("delayReplay");
 	}
 
@@ -81,7 +81,7 @@ public class PauseManager : MonoBehaviour {
 		} else if (PlayerPrefs.GetFloat ("Effect") == 1) {
 			ASource.Pause ();
 		}
-		PlayerPrefs.SetFloat ("numInter", UIManager.numInter++);
+		PlayerPrefs.SetFloat ("numInter", ++UIManager.numInter);
 		pauseScreen.GetComponent<Animator> ().enabled = true;
 		pnSound.GetComponent<Animator> ().enabled = true;
 		Time.timeScale = 1f;
@@ -97,7 +97,7 @@ public class PauseManager : MonoBehaviour {
 		pauseScreen.GetComponent<Animator> ().enabled = true;
 		pnSound.GetComponent<Animator> ().enabled = true;
 		Time.timeScale = 1f;
-		PlayerPrefs.SetFloat ("numInter", UIManager.numInter++);
+		PlayerPrefs.SetFloat ("numInter", ++UIManager.numInter);
 		StartCoroutine ("delayBack");
 	}
 

@@ -199,7 +199,7 @@ public class PnButton1000 : MonoBehaviour {
 						scoreManager.listHouse [i].GetComponent<BoxCollider2D> ().isTrigger = true;
 						houseList.Add (scoreManager.listHouse [i]);
 					}
-					if (i == scoreManager.listHouse.Count - 1 && houseList.Count >= 1) 
+					if (i == scoreManager.listHouse.Count - 2 && houseList.Count >= 1) 
 					{
 						checkList = true;
 					}

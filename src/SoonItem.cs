@@ -111,7 +111,7 @@ public class SoonItem : MonoBehaviour {
 		if(ClipController.idName%2==0){
 
 			Instantiate (nameHouse, new Vector3 (posFirm.x - 2, posFirm.y + offsetY + 1, posFirm.z), Quaternion.identity).name=""+ClipController.idName;
-			nameHouse.GetComponent<HouseFollowClip> ().enabled = false;
+			GameObject.Find (""+ClipController.idName).GetComponent<HouseFollowClip> ().enabled = false;
 
 			listSoon.Add (GameObject.Find (""+ClipController.idName));
 
@@ -121,7 +121,7 @@ public class SoonItem : MonoBehaviour {
 			wr.transform.parent = GameObject.Find (""+ClipController.idName).transform;
 		}else{
 			Instantiate (nameHouse, new Vector3 (posFirm.x + 2, posFirm.y + offsetY + 1, posFirm.z), Quaternion.identity).name=""+ClipController.idName;
-			nameHouse.GetComponent<HouseFollowClip> ().enabled = false;
+			GameObject.Find (""+ClipController.idName).GetComponent<HouseFollowClip> ().enabled = false;
 
 			listSoon.Add (GameObject.Find (""+ClipController.idName));
 

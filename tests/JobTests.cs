@@ -197,6 +197,22 @@ public class JobTests
     }
 
     [Fact]
+    public void APaidContinueRestacksTheTowerWhenTheCountedTopHouseFalls()
+    {
+        var p = InGame(coins: 1000);
+        p.Build(0);
+        p.Build(0.3f);
+        p.Build(-0.3f);
+        // The top house falls off before the crane brings the next one.
+        Find("3").transform.position = new Vector3(3, -3, 0);
+        p.Until(() => Shown("Pn_GameOver"));
+        p.Do("pay1000");
+        p.Until(() => !HouseFloor.OnGameOver && HouseCheckScript.housed, 10);
+        Assert.False(Find("1").GetComponent<BoxCollider2D>().isTrigger);
+        Assert.Equal(Find("1").transform.position.y + 1, Find("2").transform.position.y, 1);
+    }
+
+    [Fact]
     public void GivingUpSlidesTheHousesAwayKeepsTheRecordAndTheNextGameMarksIt()
     {
         var p = InGame(coins: 1000);

@@ -158,6 +158,7 @@ namespace UnityEngine
     {
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Round(float f) { return (float)Math.Round(f); }
+        public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
         public static float MoveTowards(float current, float target, float maxDelta)
         {
