@@ -65,7 +65,7 @@ public class CoinManager : MonoBehaviour {
 	void Update () {
 
         // The clamp is made in memory only. A negative saved value stays in PlayerPrefs until the
-        // next AddPoints, Reset or XorPoints saves over it.
+        // next AddPoints, Reset or SubtractPoints saves over it.
         if (scoreCount < 0)
         {
             scoreCount = 0;
@@ -101,10 +101,10 @@ public class CoinManager : MonoBehaviour {
         PlayerPrefs.SetInt("CurrentPlayerScore", scoreCount);
     }
 
-    public void XorPoints(int pointsToXor)
+    public void SubtractPoints(int pointsToSubtract)
     {
-        // This subtracts. A result below zero is saved as it is and clamped by the next Update.
-        scoreCount -= pointsToXor;
+        // A result below zero is saved as it is and clamped by the next Update.
+        scoreCount -= pointsToSubtract;
         PlayerPrefs.SetInt("CurrentPlayerScore", scoreCount);
     }
 

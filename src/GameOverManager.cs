@@ -28,7 +28,7 @@ public class GameOverManager : MonoBehaviour {
     {
         if (coinManager.scoreCount >= 1000 && !checkButton1000)
         {
-            coinManager.XorPoints(1000);
+            coinManager.SubtractPoints(1000);
             checkButton1000 = true;
             Continue();
         }

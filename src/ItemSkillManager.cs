@@ -243,7 +243,7 @@ public class ItemSkillManager : MonoBehaviour
         if (coinManager.scoreCount >= 200 && AimOK == false && ScoreManager.floorNum >= 2)
         {
             AimOK = true;
-            coinManager.XorPoints(200);
+            coinManager.SubtractPoints(200);
         }
     }
     public void FollowHouse(float xPos, float yPos)
@@ -271,7 +271,7 @@ public class ItemSkillManager : MonoBehaviour
             if (coinManager.scoreCount >= 600 && yNew > yOld && oldName > SliderMana.nameFirm && SliderMana.Done == false && HouseFloor.zOK == true && HouseFloor.collisionOK == true && HouseFloor.testZ == false)
             {
                 FirmOK = true;
-                coinManager.XorPoints(600);
+                coinManager.SubtractPoints(600);
                 yOld = yNew;
                 oldName = SliderMana.nameFirm;
             }
@@ -350,7 +350,7 @@ public class ItemSkillManager : MonoBehaviour
                             maxDisX = 0;
                             yArr = int.Parse(myList[myList.Count - 1].name);
                             checkArrange = true;
-                            coinManager.XorPoints(400);
+                            coinManager.SubtractPoints(400);
                             HouseFloor.collisionOK = false;
                             HouseFloor.sceneOK = true;
                         }
@@ -386,7 +386,7 @@ public class ItemSkillManager : MonoBehaviour
                             maxDisX = 0;
                         }
                         checkArrange = true;
-                        coinManager.XorPoints(400);
+                        coinManager.SubtractPoints(400);
                         HouseFloor.collisionOK = false;
                         HouseFloor.sceneOK = true;
                     }
@@ -405,7 +405,7 @@ public class ItemSkillManager : MonoBehaviour
         {
             checkSlow = true;
             SlowItemBool.doneAnim = true;
-            coinManager.XorPoints(900);
+            coinManager.SubtractPoints(900);
         }
 
     }

@@ -42,21 +42,21 @@ public class LockSceneManager : MonoBehaviour
             animHouse.SetBool("isHidden", true);
             animPrice.SetBool("isHidden", true);
             PlayerPrefs.SetInt("lockHouse1", 1);
-            coinManager.XorPoints(1000);
+            coinManager.SubtractPoints(1000);
         }
         if (coinManager.scoreCount >= 2000 && ScrollSnapRect._currentPage == 2)
         {
             animHouse.SetBool("isHidden", true);
             animPrice.SetBool("isHidden", true);
             PlayerPrefs.SetInt("lockHouse2", 1);
-            coinManager.XorPoints(2000);
+            coinManager.SubtractPoints(2000);
         }
         if (coinManager.scoreCount >= 3000 && ScrollSnapRect._currentPage == 3)
         {
             animHouse.SetBool("isHidden", true);
             animPrice.SetBool("isHidden", true);
             PlayerPrefs.SetInt("lockHouse3", 1);
-            coinManager.XorPoints(3000);
+            coinManager.SubtractPoints(3000);
         }
 
         if (coinManager.scoreCount >= 4000 && ScrollSnapRect._currentPage == 4)
@@ -64,7 +64,7 @@ public class LockSceneManager : MonoBehaviour
             animHouse.SetBool("isHidden", true);
             animPrice.SetBool("isHidden", true);
             PlayerPrefs.SetInt("lockHouse4", 1);
-            coinManager.XorPoints(4000);
+            coinManager.SubtractPoints(4000);
         }
     }
 }

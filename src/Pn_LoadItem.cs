@@ -106,7 +106,7 @@ public class Pn_LoadItem : MonoBehaviour {
 			{
 				Close ();
 			}
-			coinManager.XorPoints (200);
+			coinManager.SubtractPoints (200);
 		}
 	}
 
@@ -131,7 +131,7 @@ public class Pn_LoadItem : MonoBehaviour {
 			}
 			anim.SetBool ("isHidden", true);
 			soonItem.SetActive (true);
-			coinManager.XorPoints (500);
+			coinManager.SubtractPoints (500);
 			ChangeMainHouse ();
 		}
 	}

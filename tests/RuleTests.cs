@@ -51,7 +51,7 @@ public class RuleTests
         Assert.Equal(150, coins.scoreCount);
         coins.AddPoints(12);
         Assert.Equal(162, PlayerPrefs.GetInt("CurrentPlayerScore"));
-        coins.XorPoints(200);
+        coins.SubtractPoints(200);
         Assert.Equal(-38, PlayerPrefs.GetInt("CurrentPlayerScore"));
         Host.Frame();
         Assert.Equal("0", coins.scoreText.text);
