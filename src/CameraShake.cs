@@ -113,7 +113,7 @@ public class CameraShake : MonoBehaviour
                     socialManager.SetActive(false);
                 }
             }
-            gameObject.GetComponent<CameraShake>().enabled = false;
+            enabled = false;
         }
     }
 
@@ -157,7 +157,7 @@ public class CameraShake : MonoBehaviour
         animFloorCount.SetBool("isHidden", true);
         animPnPause.SetBool("isHidden", true);
 
-        animOver.GetComponent<Animator>().enabled = true;
+        animOver.enabled = true;
 
 
         for (int i = 1; i <= HouseFloor.maxIdHouse; i++)

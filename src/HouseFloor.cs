@@ -182,9 +182,9 @@ public class HouseFloor : MonoBehaviour {
     void Update () {
 
         if(gameObject.GetComponent<HouseFollowClip>().enabled == true){
-            gameObject.GetComponent<BoxCollider2D>().enabled = (false);
+            gameObject.GetComponent<BoxCollider2D>().enabled = false;
         }else{
-            gameObject.GetComponent<BoxCollider2D>().enabled = (true);
+            gameObject.GetComponent<BoxCollider2D>().enabled = true;
         }
 
         if(HouseCheckScript.housed && int.Parse(this.gameObject.name) == maxIdHouse -1){
@@ -321,7 +321,7 @@ public class HouseFloor : MonoBehaviour {
                             checkPos2 = true;
                         }else{
                             Instantiate(BreakneckSpeed,new Vector3(-2.4f,cam.transform.position.y + 3.5f,0),Quaternion.identity);
-                            Instantiate(slow1,new Vector3(1f,cam.transform.position.y + 3.5f,0),Quaternion.identity).name = ("snow1");
+                            Instantiate(slow1,new Vector3(1f,cam.transform.position.y + 3.5f,0),Quaternion.identity).name = "snow1";
                             clipController.DecreaseSpeed(0.3f);
                             checkPos1 = true;
                         }
@@ -333,7 +333,7 @@ public class HouseFloor : MonoBehaviour {
                             checkPos2 = true;
                         }else{                       
                             Instantiate(Pinpoint,new Vector3(-2.4f,cam.transform.position.y + 3.5f,0),Quaternion.identity);
-                            Instantiate(slow1,new Vector3(1f,cam.transform.position.y + 3.5f,0),Quaternion.identity).name = ("snow1");
+                            Instantiate(slow1,new Vector3(1f,cam.transform.position.y + 3.5f,0),Quaternion.identity).name = "snow1";
                             clipController.DecreaseSpeed(0.3f);
                             checkPos1 = true;
                         }

@@ -27,7 +27,7 @@ public class HouseFollowClip : MonoBehaviour {
                 transform.position = clipCheck.position + offset;
             }
             if(HouseCheckScript.housed == false && HouseFloor.OnGameOver == false && pnButton1000.activeInHierarchy == false){
-                gameObject.GetComponent<HouseFollowClip>().enabled = (false);
+                enabled = false;
             }
           }
         }else if (SoonItem.numHouse == 0){
@@ -35,7 +35,7 @@ public class HouseFollowClip : MonoBehaviour {
                 transform.position = clipCheck.position + offset;
             }
             if(HouseCheckScript.housed == false && HouseFloor.OnGameOver == false && pnButton1000.activeInHierarchy == false){
-                gameObject.GetComponent<HouseFollowClip>().enabled = (false);
+                enabled = false;
             }
         }
     }

@@ -93,7 +93,7 @@ public class ItemSkillManager : MonoBehaviour
         coinManager = FindObjectOfType<CoinManager>();
         pnAimItem.SetActive(false);
         theClipCheck = GameObject.Find("clipCheck");
-        clipController = (ClipController)FindObjectOfType(typeof(ClipController));
+        clipController = FindObjectOfType<ClipController>();
         yOld = -3.44f;
         yNew = -1.545035f;
         yArrange = -3.44f;
@@ -298,9 +298,9 @@ public class ItemSkillManager : MonoBehaviour
             vitribatdau.y = theHouse.transform.position.y;
             vitribatdau.z = theHouse.transform.position.z;
             SliderMana.nameFirm = int.Parse(theHouse.name);
-            GameObject g = (GameObject)Instantiate(firmLeft, new Vector3(vitribatdau.x - 6 - offsetX, vitribatdau.y, vitribatdau.z), Quaternion.identity);
+            GameObject g = Instantiate(firmLeft, new Vector3(vitribatdau.x - 6 - offsetX, vitribatdau.y, vitribatdau.z), Quaternion.identity);
             g.name = "fl" + ScoreManager.floorNum;
-            GameObject h = (GameObject)Instantiate(firmRight, new Vector3(vitribatdau.x + 6 + offsetX, vitribatdau.y, vitribatdau.z), Quaternion.identity);
+            GameObject h = Instantiate(firmRight, new Vector3(vitribatdau.x + 6 + offsetX, vitribatdau.y, vitribatdau.z), Quaternion.identity);
             h.name = "fr" + ScoreManager.floorNum;
         }
         else
@@ -313,9 +313,9 @@ public class ItemSkillManager : MonoBehaviour
             vitribatdau.y = theHouse.transform.position.y;
             vitribatdau.z = theHouse.transform.position.z;
             SliderMana.nameFirm = int.Parse(theHouse.name);
-            GameObject g = (GameObject)Instantiate(firmLeft, new Vector3(vitribatdau.x - 6 - offsetX, vitribatdau.y, vitribatdau.z), Quaternion.identity);
+            GameObject g = Instantiate(firmLeft, new Vector3(vitribatdau.x - 6 - offsetX, vitribatdau.y, vitribatdau.z), Quaternion.identity);
             g.name = "fl" + ScoreManager.floorNum;
-            GameObject h = (GameObject)Instantiate(firmRight, new Vector3(vitribatdau.x + 6 + offsetX, vitribatdau.y, vitribatdau.z), Quaternion.identity);
+            GameObject h = Instantiate(firmRight, new Vector3(vitribatdau.x + 6 + offsetX, vitribatdau.y, vitribatdau.z), Quaternion.identity);
             h.name = "fr" + ScoreManager.floorNum;
         }
     }

@@ -146,7 +146,7 @@ public class PnButton1000 : MonoBehaviour {
 					moveOK = false;
 					maxX = 0;
 					maxDisX = 0;
-					cameraShake.GetComponent<CameraShake> ().enabled = true;
+					cameraShake.enabled = true;
 					btn1000.transform.localScale = new Vector3 (1,1,1);
 					btnfreevideo.transform.localScale = new Vector3 (1,1,1);
 					btnskip.transform.localScale = new Vector3 (1,1,1);
@@ -259,7 +259,7 @@ public class PnButton1000 : MonoBehaviour {
 
 		h.transform.position = Vector3.MoveTowards (startPos, endPos1, 20 * Time.deltaTime);
 
-		if (h.name == (houseList [houseList.Count - 1].name)) 
+		if (h.name == houseList [houseList.Count - 1].name) 
 		{
 			if (h.transform.position.y == yPos1) 
 			{
@@ -279,7 +279,7 @@ public class PnButton1000 : MonoBehaviour {
 
 		float x2 = Mathf.Round (GameObject.Find (""+maxX).transform.position.x*1000)/1000;
 
-		if (x2 == x1 && g.name == (houseList [houseList.Count - 1].name)) 
+		if (x2 == x1 && g.name == houseList [houseList.Count - 1].name) 
 		{
 			doneHor = true;
 		} 

@@ -43,7 +43,7 @@ public class RateGameManager : MonoBehaviour {
 	{
 		Application.OpenURL ("https://play.google.com/store/apps/developer?id=Example%20Studio&hl=en");
 		PlayerPrefs.SetFloat ("Rate", 1);
-		imgText.GetComponent<Image> ().sprite = spriteThank;
+		imgText.sprite = spriteThank;
 		StartCoroutine ("DelayClose");
 	}
 
@@ -56,7 +56,7 @@ public class RateGameManager : MonoBehaviour {
 	{
 		rateAnim.SetBool("isHidden",true);
 		yield return new WaitForSeconds (0.5f);
-		imgText.GetComponent<Image> ().sprite = spriteRate;
+		imgText.sprite = spriteRate;
 		gameObject.SetActive (false);
 	}
 }

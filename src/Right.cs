@@ -19,7 +19,7 @@ public class Right : MonoBehaviour {
 	{
 		if(col1.gameObject.tag == "bigHouse" || col1.gameObject.tag == "topHouse" || col1.gameObject.tag== "smallHouse")
 		{
-			col1.gameObject.GetComponent<Transform> ().rotation = Quaternion.Euler (new Vector3 (0, 0, 0));
+			col1.transform.rotation = Quaternion.Euler (new Vector3 (0, 0, 0));
 			checkkOK = true;
 			if ((int.Parse (col1.gameObject.name)- SliderMana.nameFirm) == 1) 
 			{
@@ -37,9 +37,9 @@ public class Right : MonoBehaviour {
 		{
 			GameObject go2 = GameObject.Find ("" + i);
 
-			go2.GetComponent<Transform> ().rotation = Quaternion.Euler (new Vector3 (0, 0, 0));
+			go2.transform.rotation = Quaternion.Euler (new Vector3 (0, 0, 0));
 			go2.GetComponent<HouseFloor> ().enabled = false;
-			go2.gameObject.GetComponent<Rigidbody2D> ().isKinematic = true;
+			go2.GetComponent<Rigidbody2D> ().isKinematic = true;
 			if (i == SliderMana.nameFirm-1) 
 			{	
 				for (float j = UIManager.iDel; j <= SliderMana.nameFirm-5; j++) 
@@ -47,7 +47,7 @@ public class Right : MonoBehaviour {
 					GameObject gh = GameObject.Find ("" + j);
 					if (gh != null && !CameraExtend.doneIncrease) 
 					{
-						Destroy (gh.gameObject);
+						Destroy (gh);
 						System.GC.Collect ();
 						UIManager.iDel = SliderMana.nameFirm-4;
 					}
@@ -56,14 +56,14 @@ public class Right : MonoBehaviour {
 					GameObject ghh = GameObject.Find ("fl"+j);
 					if (ghh != null) 
 					{
-						Destroy (ghh.gameObject);
+						Destroy (ghh);
 						System.GC.Collect ();
 					}
 
 					GameObject ghhh = GameObject.Find ("fr"+j);
 					if (ghhh != null) 
 					{
-						Destroy (ghhh.gameObject);
+						Destroy (ghhh);
 						System.GC.Collect ();
 					}
 				}

@@ -187,7 +187,7 @@ public class ScoreManager : MonoBehaviour {
 		if(int.Parse(g.name) % 2 == 0)
 		{
 			g.GetComponent<BoxCollider2D> ().enabled = false;
-			g.gameObject.GetComponent<Rigidbody2D> ().isKinematic = true;
+			g.GetComponent<Rigidbody2D> ().isKinematic = true;
 			g.transform.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 0f));
 			g.transform.Translate (Vector2.left * 20 * Time.deltaTime);
 		}
@@ -195,7 +195,7 @@ public class ScoreManager : MonoBehaviour {
 		if(int.Parse(g.name) % 2 != 0)
 		{
 			g.GetComponent<BoxCollider2D> ().enabled = false;
-			g.gameObject.GetComponent<Rigidbody2D> ().isKinematic = true;
+			g.GetComponent<Rigidbody2D> ().isKinematic = true;
 
 			g.transform.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 0f));
 			g.transform.Translate (Vector2.right * 20 * Time.deltaTime);

@@ -244,9 +244,9 @@ public class SliderMana : MonoBehaviour {
 	void MoveHor(GameObject g, GameObject k){
 		xPos0 = g.transform.position.x;
 		xPos1 = k.transform.position.x;
-		Vector3 transPos0 = g.transform.transform.position;
+		Vector3 transPos0 = g.transform.position;
 		Vector3 transPos1 = new Vector3 (xPos1, g.transform.position.y, g.transform.position.z);
-		g.transform.transform.position = Vector3.MoveTowards (transPos0, transPos1, 0.2f);
+		g.transform.position = Vector3.MoveTowards (transPos0, transPos1, 0.2f);
 	}
 
 
