@@ -59,8 +59,6 @@ public class BirdFlyScript : MonoBehaviour
     {
         gameObject.GetComponent<Image>().enabled = true;
         BirdJump.GetComponent<Image>().enabled = false;
-        float i = Vector3.Distance(BirdJump.transform.position, PosBird.transform.position);
-
 
         // This code never moves BirdJump, so this step is a fixed velocity.
         Vector3 toDir = (PosBird.transform.position - BirdJump.transform.position);

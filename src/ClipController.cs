@@ -247,7 +247,6 @@ public class ClipController : MonoBehaviour
                 animItemSkill.SetBool("isHidden", false);
                 if (ScoreManager.floorNum == SoonItem.numHouse + 1)
                 {
-                    float recordCheck = PlayerPrefs.GetFloat("LastRecord");
                     lastRecord.GetComponent<SpriteRenderer>().enabled = true;
 
                     if (ScoreManager.highFloor == 0)
@@ -376,9 +375,7 @@ public class ClipController : MonoBehaviour
             {
                 clickOK = true;
 
-                oldPosClick.x = Clip.transform.position.x;
-                oldPosClick.y = Clip.transform.position.y;
-                oldPosClick.z = Clip.transform.position.z;
+                oldPosClick = Clip.transform.position;
 
                 PlayerPrefs.SetFloat("oldPosX", oldPosClick.x);
                 PlayerPrefs.SetFloat("oldPosY", oldPosClick.y);

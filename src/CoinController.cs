@@ -22,8 +22,7 @@ public class CoinController : MonoBehaviour
         btnCoin = GameObject.Find("Img_coinNum0");
         anicheckCoin = btnCoin.GetComponent<Animator>();
 
-        string g = gameObject.name;
-        vt = float.Parse(g);
+        vt = float.Parse(gameObject.name);
 
         runAnim = true;
 
@@ -37,7 +36,7 @@ public class CoinController : MonoBehaviour
         Pos.Normalize();
         transform.Translate(Pos * Mathf.Min(vt * Time.deltaTime, Vector3.Distance(checkCoin.transform.position, transform.position)));
 
-        pos0 = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        pos0 = transform.position;
         pos1 = new Vector3(checkCoin.transform.position.x, checkCoin.transform.position.y, transform.position.z);
         if (Vector3.Distance(pos1 , pos0) <= 0.3f )
         {

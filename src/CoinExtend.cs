@@ -30,50 +30,41 @@ public class CoinExtend : MonoBehaviour {
     void Update() {
         if (coinManager.scoreCount >= 0 && coinManager.scoreCount < 10){
             gameObject.GetComponent<Image>().fillAmount = 3f / 10f;
-            var x = 59.3f;
-            coinNumAdd.transform.localPosition = new Vector3(x, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
+            coinNumAdd.transform.localPosition = new Vector3(59.3f, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
         }
         // Two digits keep the one-digit fill of 0.3 but move x about 20 units left. From three
         // digits on, each extra digit adds 0.1 fill and moves x another 20 units or so left.
         if (coinManager.scoreCount / 10 >= 1 && coinManager.scoreCount / 100 < 1){
             gameObject.GetComponent<Image>().fillAmount = 3f / 10f;
-            var x = 39.4f;
-            coinNumAdd.transform.localPosition = new Vector3(x, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
+            coinNumAdd.transform.localPosition = new Vector3(39.4f, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
         }
         if (coinManager.scoreCount / 100 >= 1 && coinManager.scoreCount / 1000 < 1){
             gameObject.GetComponent<Image>().fillAmount = 4f / 10f;
-            var x = 19.5f;
-            coinNumAdd.transform.localPosition = new Vector3(x, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
+            coinNumAdd.transform.localPosition = new Vector3(19.5f, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
         }
         if (coinManager.scoreCount / 1000 >= 1 && coinManager.scoreCount / 10000 < 1){
             gameObject.GetComponent<Image>().fillAmount = 5f / 10f;
-            var x = -0.1999969f;
-            coinNumAdd.transform.localPosition = new Vector3(x, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
+            coinNumAdd.transform.localPosition = new Vector3(-0.1999969f, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
         }
         if (coinManager.scoreCount / 10000 >= 1 && coinManager.scoreCount / 100000 < 1){
             gameObject.GetComponent<Image>().fillAmount = 6f / 10f;
-            var x = -20f;
-            coinNumAdd.transform.localPosition = new Vector3(x, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
+            coinNumAdd.transform.localPosition = new Vector3(-20f, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
         }
         if (coinManager.scoreCount / 100000 >= 1 && coinManager.scoreCount / 1000000 < 1){
             gameObject.GetComponent<Image>().fillAmount = 7f / 10f;
-            var x = -38.99999f;
-            coinNumAdd.transform.localPosition = new Vector3(x, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
+            coinNumAdd.transform.localPosition = new Vector3(-38.99999f, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
         }
         if (coinManager.scoreCount / 1000000 >= 1 && coinManager.scoreCount / 10000000 < 1){
             gameObject.GetComponent<Image>().fillAmount = 8f / 10f;
-            var x = -59.4f;
-            coinNumAdd.transform.localPosition = new Vector3(x, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
+            coinNumAdd.transform.localPosition = new Vector3(-59.4f, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
         }
         if (coinManager.scoreCount / 10000000 >= 1 && coinManager.scoreCount / 100000000 < 1){
             gameObject.GetComponent<Image>().fillAmount = 9f / 10f;
-            var x = -79f;
-            coinNumAdd.transform.localPosition = new Vector3(x, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
+            coinNumAdd.transform.localPosition = new Vector3(-79f, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
         }
         if (coinManager.scoreCount / 100000000 >= 1 && coinManager.scoreCount / 1000000000 < 1){
             gameObject.GetComponent<Image>().fillAmount = 10f / 10f;
-            var x = -98.89999f;
-            coinNumAdd.transform.localPosition = new Vector3(x, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
+            coinNumAdd.transform.localPosition = new Vector3(-98.89999f, coinNumAdd.transform.localPosition.y, coinNumAdd.transform.localPosition.z);
         }
     }
 }

@@ -117,8 +117,7 @@ public class HouseFloor : MonoBehaviour {
         clipController = FindObjectOfType<ClipController>();
         theClipCheck = GameObject.Find("clipCheck");
 
-        var house = this.gameObject.name;
-        idHouse = int.Parse(house);
+        idHouse = int.Parse(gameObject.name);
         maxIdHouse = idHouse;
 
         if(ScrollSnapRect._currentPage == 0){
@@ -425,13 +424,6 @@ public class HouseFloor : MonoBehaviour {
     }
 
     private void ManaFull(float cX){
-        float maximum;
-        if(HouseCheckScript.housed){
-            maximum = maxIdHouse - 1;
-        }else{
-            maximum = maxIdHouse;
-        }
-        GameObject check = GameObject.Find("" + maximum);
         if(cX <= 0.02f){
             sliderMana.IncreaseMana(50);
         }else if(cX > 0.02f && cX <= 0.05f){
@@ -549,24 +541,20 @@ public class HouseFloor : MonoBehaviour {
     public void Find(){
             if(HouseCheckScript.housed && maxIdHouse >= 1){
                GameObject house = GameObject.Find("" + (maxIdHouse-1));
-			   var xMax2 = house.transform.position.x;
 			   var yMax2 = house.transform.position.y;
-			   var zMax2 = house.transform.position.z;
-			   PlayerPrefs.SetFloat("zMax2",xMax2);
+			   PlayerPrefs.SetFloat("zMax2",house.transform.position.x);
 			   PlayerPrefs.SetFloat("yMax2",yMax2);
-			   PlayerPrefs.SetFloat("xMax2",zMax2);
+			   PlayerPrefs.SetFloat("xMax2",house.transform.position.z);
                if (yMax2 < CameraExtend.cameraPosition && OnGameOver == false && PauseManager.backOK == false && PauseManager.rePlayOK == false){
                    OnGameOver = true;
                }
            }
            if(HouseCheckScript.housed == false){
                GameObject house1 = GameObject.Find("" + maxIdHouse);
-			   var zMax = house1.transform.position.x;
 			   var yMax = house1.transform.position.y;
-			   var xMax = house1.transform.position.z;
-			   PlayerPrefs.SetFloat("zMax",zMax);
+			   PlayerPrefs.SetFloat("zMax",house1.transform.position.x);
 			   PlayerPrefs.SetFloat("yMax",yMax);
-			   PlayerPrefs.SetFloat("xMax",xMax);
+			   PlayerPrefs.SetFloat("xMax",house1.transform.position.z);
                if (yMax < CameraExtend.cameraPosition && OnGameOver == false && PauseManager.backOK == false && PauseManager.rePlayOK == false){
                    OnGameOver = true;
                }

@@ -139,7 +139,6 @@ public class ItemSkillManager : MonoBehaviour
             }
             if (HouseCheckScript.housed)
             {
-                GameObject theHouse = GameObject.Find("" + HouseFloor.maxIdHouse);
                 GameObject thehouse1 = GameObject.Find("" + (HouseFloor.maxIdHouse - 1));
                 if (HouseFloor.OnGameOver == false && HouseCheckScript.housed == true && HouseFloor.maxIdHouse >= 1)
                 {
@@ -292,11 +291,7 @@ public class ItemSkillManager : MonoBehaviour
             }
             GameObject theHouse = GameObject.Find("" + check);
 
-            Vector3 vitribatdau;
-            vitribatdau = new Vector3();
-            vitribatdau.x = theHouse.transform.position.x;
-            vitribatdau.y = theHouse.transform.position.y;
-            vitribatdau.z = theHouse.transform.position.z;
+            Vector3 vitribatdau = theHouse.transform.position;
             SliderMana.nameFirm = int.Parse(theHouse.name);
             GameObject g = Instantiate(firmLeft, new Vector3(vitribatdau.x - 6 - offsetX, vitribatdau.y, vitribatdau.z), Quaternion.identity);
             g.name = "fl" + ScoreManager.floorNum;
@@ -307,11 +302,7 @@ public class ItemSkillManager : MonoBehaviour
         {
             GameObject theHouse = GameObject.Find("" + (HouseFloor.maxIdHouse - 1));
 
-            Vector3 vitribatdau;
-            vitribatdau = new Vector3();
-            vitribatdau.x = theHouse.transform.position.x;
-            vitribatdau.y = theHouse.transform.position.y;
-            vitribatdau.z = theHouse.transform.position.z;
+            Vector3 vitribatdau = theHouse.transform.position;
             SliderMana.nameFirm = int.Parse(theHouse.name);
             GameObject g = Instantiate(firmLeft, new Vector3(vitribatdau.x - 6 - offsetX, vitribatdau.y, vitribatdau.z), Quaternion.identity);
             g.name = "fl" + ScoreManager.floorNum;
@@ -545,8 +536,7 @@ public class ItemSkillManager : MonoBehaviour
 
         yPos0 = h.transform.position.y;
 
-        Quaternion nTemp = Quaternion.Euler(0, 0, 0);
-        h.transform.rotation = Quaternion.Slerp(h.transform.rotation, nTemp, Time.deltaTime * 2f);
+        h.transform.rotation = Quaternion.Slerp(h.transform.rotation, Quaternion.identity, Time.deltaTime * 2f);
 
         Vector3 vitribatdau = h.transform.position;
         Vector3 vitriketthuc = new Vector3(h.transform.position.x, yPos1, h.transform.position.z);

@@ -15,7 +15,7 @@ public class LevelManager : MonoBehaviour {
     public IEnumerator FullManaCo()
     {
         yield return new WaitForSeconds(5f);
-        Instantiate(ManaFullEffect, new Vector3(manaSlider.position.x, manaSlider.position.y, manaSlider.position.z), Quaternion.identity);
+        Instantiate(ManaFullEffect, manaSlider.position, Quaternion.identity);
     }
 
     public void WingFly()

@@ -116,10 +116,7 @@ public class SliderMana : MonoBehaviour {
 	public void TransformFirm(float offsetX){
 		if(HouseCheckScript.housed==false){
 			GameObject firstDoubleDow = GameObject.Find (""+HouseFloor.maxIdHouse);
-			Vector3 firstDoubleDowPos = new Vector3 ();
-			firstDoubleDowPos.x = firstDoubleDow.transform.position.x;
-			firstDoubleDowPos.y = firstDoubleDow.transform.position.y;
-			firstDoubleDowPos.z = firstDoubleDow.transform.position.z;
+			Vector3 firstDoubleDowPos = firstDoubleDow.transform.position;
 			PlayerPrefs.SetInt ("oldnamePos", int.Parse (firstDoubleDow.name));
 			nameFirm = PlayerPrefs.GetInt ("oldnamePos");
 			ItemSkillManager.yNew = firstDoubleDowPos.y;
@@ -132,10 +129,7 @@ public class SliderMana : MonoBehaviour {
 
 		if(HouseCheckScript.housed==true){
 			GameObject targetdoubleDow = GameObject.Find (""+(HouseFloor.maxIdHouse-1));
-			Vector3 targetdoubleDowPos = new Vector3 ();
-			targetdoubleDowPos.x = targetdoubleDow.transform.position.x;
-			targetdoubleDowPos.y = targetdoubleDow.transform.position.y;
-			targetdoubleDowPos.z = targetdoubleDow.transform.position.z;
+			Vector3 targetdoubleDowPos = targetdoubleDow.transform.position;
 			PlayerPrefs.SetInt ("oldnamePos", int.Parse (targetdoubleDow.name));
 			nameFirm = PlayerPrefs.GetInt ("oldnamePos");
 			ItemSkillManager.yNew = targetdoubleDowPos.y;
@@ -152,10 +146,7 @@ public class SliderMana : MonoBehaviour {
 		
 		if(HouseCheckScript.housed==false){
 			GameObject f = GameObject.Find (""+nameFirm);
-			Vector3 posFirm = new Vector3 ();
-			posFirm.x = f.transform.position.x;
-			posFirm.y = f.transform.position.y;
-			posFirm.z = f.transform.position.z;
+			Vector3 posFirm = f.transform.position;
 			ClipController.idName+=1;
 
 			if(ClipController.idName%2==0){
@@ -184,10 +175,7 @@ public class SliderMana : MonoBehaviour {
 
 		if(HouseCheckScript.housed==true){
 			GameObject first = GameObject.Find (""+nameFirm);
-			Vector3 posFirmFirst = new Vector3 ();
-			posFirmFirst.x = first.transform.position.x;
-			posFirmFirst.y = first.transform.position.y;
-			posFirmFirst.z = first.transform.position.z;
+			Vector3 posFirmFirst = first.transform.position;
 			ClipController.idName+=1;
 
 			if(ClipController.idName%2==0){

@@ -102,10 +102,7 @@ public class SoonItem : MonoBehaviour {
 
 	public void GetHouseFly(float offsetX, float offsetY, GameObject nameHouse){
 		GameObject f = GameObject.Find (""+0);
-		Vector3 posFirm = new Vector3 ();
-		posFirm.x = f.transform.position.x;
-		posFirm.y = f.transform.position.y;
-		posFirm.z = f.transform.position.z;
+		Vector3 posFirm = f.transform.position;
 		ClipController.idName+=1;
 
 		if(ClipController.idName%2==0){
