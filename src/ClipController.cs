@@ -93,7 +93,7 @@ public class ClipController : MonoBehaviour
                 for (int i = 1; i <= SoonItem.numHouse; i++)
                 {
                     GameObject house = GameObject.Find("" + i);
-                    house.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+                    house.transform.rotation = Quaternion.identity;
                     house.transform.position = new Vector3(0, house.transform.position.y, house.transform.position.z);
                     house.GetComponent<Rigidbody2D>().isKinematic = true;
                 }
@@ -514,7 +514,7 @@ public class ClipController : MonoBehaviour
             for (int i = SliderMana.nameFirm; i <= (SliderMana.nameFirm + 5); i++)
             {
                 GameObject house = GameObject.Find("" + i);
-                house.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+                house.transform.rotation = Quaternion.identity;
 
                 house.GetComponent<HouseFloor>().enabled = false;
                 house.GetComponent<Rigidbody2D>().isKinematic = true;
@@ -543,7 +543,7 @@ public class ClipController : MonoBehaviour
             for (int i = SliderMana.nameFirm; i <= (SliderMana.nameFirm + 5); i++)
             {
                 GameObject house = GameObject.Find("" + i);
-                house.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+                house.transform.rotation = Quaternion.identity;
 
                 house.GetComponent<HouseFloor>().enabled = false;
                 house.GetComponent<Rigidbody2D>().isKinematic = true;
@@ -573,7 +573,7 @@ public class ClipController : MonoBehaviour
             for (int i = SliderMana.nameFirm; i <= (SliderMana.nameFirm + 5); i++)
             {
                 GameObject house = GameObject.Find("" + i);
-                house.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+                house.transform.rotation = Quaternion.identity;
 
                 house.GetComponent<HouseFloor>().enabled = false;
                 house.GetComponent<Rigidbody2D>().isKinematic = true;

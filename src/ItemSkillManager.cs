@@ -568,7 +568,7 @@ public class ItemSkillManager : MonoBehaviour
 
         firtPosX = Vector3.Distance(vitriketthuc, vitribatdau);
 
-        g.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
+        g.transform.rotation = Quaternion.identity;
 
         g.transform.position = Vector3.MoveTowards(vitribatdau, vitriketthuc, .05f);
 

@@ -169,13 +169,12 @@ public class PnButton1000 : MonoBehaviour {
 		Clip.transform.position = Vector3.MoveTowards (startPos, endPos, 0.1f * Time.timeScale);
 
 		//rotate house to rotation(0,0,0)
-		Quaternion target = Quaternion.Euler (0, 0, 0);
-		g.transform.rotation = Quaternion.Slerp (g.transform.rotation, target, Time.deltaTime * 2.0f);
+		g.transform.rotation = Quaternion.Slerp (g.transform.rotation, Quaternion.identity, Time.deltaTime * 2.0f);
 
 		// aclip whit House follow Clip
 		if (Mathf.Abs (Clip.transform.position.x - x) <= 0.1f) 
 		{
-			g.transform.rotation = Quaternion.Euler (new Vector3 (0, 0, 0));
+			g.transform.rotation = Quaternion.identity;
 			Vector3 startPos1 = g.transform.position;
 			Vector3 endPos1 = clipCheck.transform.position;
 			g.transform.position = Vector3.MoveTowards (startPos1, endPos1, 1f * Time.timeScale);
@@ -252,7 +251,7 @@ public class PnButton1000 : MonoBehaviour {
 		}
 		yPos1 = g.transform.position.y + distance * g.GetComponent<BoxCollider2D>().size.y * ((int.Parse(h.name) - int.Parse(g.name)));
 		yPos0 = h.transform.position.y;
-		h.transform.rotation = Quaternion.Euler (new Vector3 (0, 0, 0));
+		h.transform.rotation = Quaternion.identity;
 		Vector3 startPos = h.transform.position;
 		Vector3 endPos1 = new Vector3 (h.transform.position.x, yPos1, h.transform.position.z);
 		firtPosY = Vector3.Distance (endPos1, startPos);

@@ -19,7 +19,7 @@ public class Right : MonoBehaviour {
 	{
 		if(col1.gameObject.tag == "bigHouse" || col1.gameObject.tag == "topHouse" || col1.gameObject.tag== "smallHouse")
 		{
-			col1.transform.rotation = Quaternion.Euler (new Vector3 (0, 0, 0));
+			col1.transform.rotation = Quaternion.identity;
 			checkkOK = true;
 			if ((int.Parse (col1.gameObject.name)- SliderMana.nameFirm) == 1) 
 			{
@@ -37,7 +37,7 @@ public class Right : MonoBehaviour {
 		{
 			GameObject go2 = GameObject.Find ("" + i);
 
-			go2.transform.rotation = Quaternion.Euler (new Vector3 (0, 0, 0));
+			go2.transform.rotation = Quaternion.identity;
 			go2.GetComponent<HouseFloor> ().enabled = false;
 			go2.GetComponent<Rigidbody2D> ().isKinematic = true;
 			if (i == SliderMana.nameFirm-1) 

@@ -188,7 +188,7 @@ public class ScoreManager : MonoBehaviour {
 		{
 			g.GetComponent<BoxCollider2D> ().enabled = false;
 			g.GetComponent<Rigidbody2D> ().isKinematic = true;
-			g.transform.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 0f));
+			g.transform.rotation = Quaternion.identity;
 			g.transform.Translate (Vector2.left * 20 * Time.deltaTime);
 		}
 
@@ -197,7 +197,7 @@ public class ScoreManager : MonoBehaviour {
 			g.GetComponent<BoxCollider2D> ().enabled = false;
 			g.GetComponent<Rigidbody2D> ().isKinematic = true;
 
-			g.transform.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 0f));
+			g.transform.rotation = Quaternion.identity;
 			g.transform.Translate (Vector2.right * 20 * Time.deltaTime);
 		}
 		if (Mathf.Abs(listOver[SliderMana.nameFirm].transform.position.x) >= 10) 

@@ -73,27 +73,12 @@ namespace UnityEngine
 
         const float Deg = (float)(180 / Math.PI);
 
-        // The engine's order: z first, then x, then y.
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            Quaternion qx = Axis(new Vector3(1, 0, 0), x), qy = Axis(new Vector3(0, 1, 0), y), qz = Axis(new Vector3(0, 0, 1), z);
-            return qy * qx * qz;
-        }
-
-        public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
-
-        static Quaternion Axis(Vector3 axis, float degrees)
-        {
-            double h = degrees / Deg / 2;
-            float s = (float)Math.Sin(h);
-            return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
-        }
-
         public Vector3 eulerAngles
         {
             get
             {
-                // Inverse of Euler above (rotation matrix of y * x * z), angles in 0..360.
+                // The engine's order (z first, then x, then y: the rotation matrix of y * x * z),
+                // angles in 0..360.
                 double sx = 2 * (w * x - y * z);
                 sx = Math.Max(-1, Math.Min(1, sx));
                 double ax = Math.Asin(sx);
