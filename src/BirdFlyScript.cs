@@ -39,14 +39,14 @@ public class BirdFlyScript : MonoBehaviour
 
     void OnMenu()
     {
-        float i = Vector3.Distance(this.transform.position, BirdJump.transform.position);
+        float distance = Vector3.Distance(this.transform.position, BirdJump.transform.position);
 
         // The vector is not normalised, so each step shrinks with the distance left: at speed 0.5
         // a second covers about half the remaining gap, so the bird only ever approaches the
         // perch, which is why the 0.1 threshold is needed.
         Vector3 toDir = (BirdJump.transform.position - gameObject.transform.position);
         transform.Translate(toDir * speed * Time.deltaTime);
-        if (i < 0.1f)
+        if (distance < 0.1f)
         {
             checkOK = true;
             BirdJump.GetComponent<Image>().enabled = true;

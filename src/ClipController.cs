@@ -53,7 +53,6 @@ public class ClipController : MonoBehaviour
     GameObject record;
     float yMax;
     float yMin;
-    float Score;
 
     public float firstPos;
     int j = 0;
@@ -235,9 +234,7 @@ public class ClipController : MonoBehaviour
         
         if (SoonItem.numHouse > 0)
         {
-            Score = SoonItem.numHouse;
-
-            if (ScoreManager.floorNum > Score)
+            if (ScoreManager.floorNum > SoonItem.numHouse)
             {
                 pnItem.SetActive(true);
                 animPn_Pause.SetTrigger("isRun");

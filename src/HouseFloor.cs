@@ -272,9 +272,8 @@ public class HouseFloor : MonoBehaviour {
             offsetY = ((BoxCollider2D)col1.collider).size.y /2f;
             offsetYY = ((BoxCollider2D)col1.collider).size.y;
 
-            float ajust = Pos(this.transform.position.x,col1.transform.position.x);
-            float ajustY = Pos(this.transform.position.y,col1.transform.position.y);
-            float ajustZ = Pos(this.transform.position.z,col1.transform.position.z);
+            float ajust = Max(this.transform.position.x,col1.transform.position.x);
+            float ajustY = Max(this.transform.position.y,col1.transform.position.y);
 
             if(xContact < offsetX && OnGameOver == false && int.Parse(this.gameObject.name) > SliderMana.nameFirm){
                 Instantiate(smokeLeft,new Vector3(ajust - 1.2f*offsetX, ajustY - offsetY, 0f),Quaternion.identity);
@@ -530,7 +529,7 @@ public class HouseFloor : MonoBehaviour {
         }
     }
 
-    public float Pos(float x,float y){
+    public float Max(float x,float y){
 
         if(x > y)
             return x;

@@ -35,35 +35,35 @@ public class Right : MonoBehaviour {
 	{
 		for (float i = UIManager.iDel; i < SliderMana.nameFirm; i++) 
 		{
-			GameObject go2 = GameObject.Find ("" + i);
+			GameObject house = GameObject.Find ("" + i);
 
-			go2.transform.rotation = Quaternion.identity;
-			go2.GetComponent<HouseFloor> ().enabled = false;
-			go2.GetComponent<Rigidbody2D> ().isKinematic = true;
+			house.transform.rotation = Quaternion.identity;
+			house.GetComponent<HouseFloor> ().enabled = false;
+			house.GetComponent<Rigidbody2D> ().isKinematic = true;
 			if (i == SliderMana.nameFirm-1) 
 			{	
 				for (float j = UIManager.iDel; j <= SliderMana.nameFirm-5; j++) 
 				{
-					GameObject gh = GameObject.Find ("" + j);
-					if (gh != null && !CameraExtend.doneIncrease) 
+					GameObject oldHouse = GameObject.Find ("" + j);
+					if (oldHouse != null && !CameraExtend.doneIncrease) 
 					{
-						Destroy (gh);
+						Destroy (oldHouse);
 						System.GC.Collect ();
 						UIManager.iDel = SliderMana.nameFirm-4;
 					}
 
 
-					GameObject ghh = GameObject.Find ("fl"+j);
-					if (ghh != null) 
+					GameObject oldFirmLeft = GameObject.Find ("fl"+j);
+					if (oldFirmLeft != null) 
 					{
-						Destroy (ghh);
+						Destroy (oldFirmLeft);
 						System.GC.Collect ();
 					}
 
-					GameObject ghhh = GameObject.Find ("fr"+j);
-					if (ghhh != null) 
+					GameObject oldFirmRight = GameObject.Find ("fr"+j);
+					if (oldFirmRight != null) 
 					{
-						Destroy (ghhh);
+						Destroy (oldFirmRight);
 						System.GC.Collect ();
 					}
 				}

@@ -115,27 +115,27 @@ public class SliderMana : MonoBehaviour {
 
 	public void TransformFirm(float offsetX){
 		if(HouseCheckScript.housed==false){
-			GameObject firstDoubleDow = GameObject.Find (""+HouseFloor.maxIdHouse);
-			Vector3 firstDoubleDowPos = firstDoubleDow.transform.position;
-			PlayerPrefs.SetInt ("oldnamePos", int.Parse (firstDoubleDow.name));
+			GameObject firmHouse = GameObject.Find (""+HouseFloor.maxIdHouse);
+			Vector3 firmHousePos = firmHouse.transform.position;
+			PlayerPrefs.SetInt ("oldnamePos", int.Parse (firmHouse.name));
 			nameFirm = PlayerPrefs.GetInt ("oldnamePos");
-			ItemSkillManager.yNew = firstDoubleDowPos.y;
+			ItemSkillManager.yNew = firmHousePos.y;
 			ItemSkillManager.yOld = ItemSkillManager.yNew;
-			Instantiate (firmLeft, new Vector3 (firstDoubleDowPos.x - 6 - offsetX, firstDoubleDowPos.y, firstDoubleDowPos.z), Quaternion.identity).name="fl"+ScoreManager.floorNum;
-			Instantiate (firmRight, new Vector3 (firstDoubleDowPos.x + 6 + offsetX, firstDoubleDowPos.y, firstDoubleDowPos.z), Quaternion.identity).name="fr"+ScoreManager.floorNum;
+			Instantiate (firmLeft, new Vector3 (firmHousePos.x - 6 - offsetX, firmHousePos.y, firmHousePos.z), Quaternion.identity).name="fl"+ScoreManager.floorNum;
+			Instantiate (firmRight, new Vector3 (firmHousePos.x + 6 + offsetX, firmHousePos.y, firmHousePos.z), Quaternion.identity).name="fr"+ScoreManager.floorNum;
 
 			ItemSkillManager.countFirm++;
 		}
 
 		if(HouseCheckScript.housed==true){
-			GameObject targetdoubleDow = GameObject.Find (""+(HouseFloor.maxIdHouse-1));
-			Vector3 targetdoubleDowPos = targetdoubleDow.transform.position;
-			PlayerPrefs.SetInt ("oldnamePos", int.Parse (targetdoubleDow.name));
+			GameObject firmHouse = GameObject.Find (""+(HouseFloor.maxIdHouse-1));
+			Vector3 firmHousePos = firmHouse.transform.position;
+			PlayerPrefs.SetInt ("oldnamePos", int.Parse (firmHouse.name));
 			nameFirm = PlayerPrefs.GetInt ("oldnamePos");
-			ItemSkillManager.yNew = targetdoubleDowPos.y;
+			ItemSkillManager.yNew = firmHousePos.y;
 			ItemSkillManager.yOld = ItemSkillManager.yNew;
-			Instantiate (firmLeft, new Vector3 (targetdoubleDowPos.x - 6 - offsetX, targetdoubleDowPos.y, targetdoubleDowPos.z), Quaternion.identity).name="fl"+ScoreManager.floorNum;
-			Instantiate (firmRight, new Vector3 (targetdoubleDowPos.x + 6 + offsetX, targetdoubleDowPos.y, targetdoubleDowPos.z), Quaternion.identity).name="fr"+ScoreManager.floorNum;
+			Instantiate (firmLeft, new Vector3 (firmHousePos.x - 6 - offsetX, firmHousePos.y, firmHousePos.z), Quaternion.identity).name="fl"+ScoreManager.floorNum;
+			Instantiate (firmRight, new Vector3 (firmHousePos.x + 6 + offsetX, firmHousePos.y, firmHousePos.z), Quaternion.identity).name="fr"+ScoreManager.floorNum;
 
 			ItemSkillManager.countFirm++;
 		}

@@ -149,21 +149,18 @@ public class SoonItem : MonoBehaviour {
 		topHouse.GetComponent<Rigidbody2D>().isKinematic = true;
 
 		yield return new WaitForSeconds (2);
-		GameObject[] blu;
-		blu = GameObject.FindGameObjectsWithTag ("bigHouse");
-		foreach(GameObject g in blu){
+		GameObject[] bigHouses = GameObject.FindGameObjectsWithTag ("bigHouse");
+		foreach(GameObject g in bigHouses){
 			g.GetComponent<Rigidbody2D> ().isKinematic = false;
 			g.GetComponent<HouseFollowClip> ().enabled = false;
 		}
-		GameObject[] bll;
-		bll = GameObject.FindGameObjectsWithTag ("smallHouse");
-		foreach(GameObject g in bll){
+		GameObject[] smallHouses = GameObject.FindGameObjectsWithTag ("smallHouse");
+		foreach(GameObject g in smallHouses){
 			g.GetComponent<Rigidbody2D> ().isKinematic = false;
 			g.GetComponent<HouseFollowClip> ().enabled = false;
 		}
-		GameObject[] blw;
-		blw = GameObject.FindGameObjectsWithTag ("topHouse");
-		foreach(GameObject g in blw){
+		GameObject[] topHouses = GameObject.FindGameObjectsWithTag ("topHouse");
+		foreach(GameObject g in topHouses){
 			g.GetComponent<Rigidbody2D> ().isKinematic = false;
 			g.GetComponent<HouseFollowClip> ().enabled = false;
 		}
