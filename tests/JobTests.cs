@@ -12,7 +12,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Player;
 
-// One test a job, driving the example's scene with its commands as a player does.
+// One test for each thing the game does, driving the example's scene with its commands as a player does.
 public class JobTests
 {
     [Fact]
