@@ -142,7 +142,7 @@ public class SliderMana : MonoBehaviour {
 
 	}
 
-	public void GetHouseFly(float offsetX, float offsetY, GameObject nameHouse){
+	public void GetHouseFly(float offsetX, float offsetY, GameObject housePrefab){
 		
 		if(HouseCheckScript.housed==false){
 			GameObject f = GameObject.Find (""+nameFirm);
@@ -151,8 +151,8 @@ public class SliderMana : MonoBehaviour {
 
 			if(ClipController.idName%2==0){
 
-				Instantiate (nameHouse, new Vector3 (posFirm.x - 2, posFirm.y + offsetY, posFirm.z), Quaternion.identity).name=""+ClipController.idName;
-				nameHouse.GetComponent<HouseFollowClip> ().enabled = false;
+				Instantiate (housePrefab, new Vector3 (posFirm.x - 2, posFirm.y + offsetY, posFirm.z), Quaternion.identity).name=""+ClipController.idName;
+				housePrefab.GetComponent<HouseFollowClip> ().enabled = false;
 
 				listSlider.Add (GameObject.Find (""+ClipController.idName));
 
@@ -161,8 +161,8 @@ public class SliderMana : MonoBehaviour {
 				wr = Instantiate(wingRight, new Vector3 (posFirm.x + 1.2f * offsetX-2, posFirm.y + offsetY, posFirm.z), Quaternion.identity);
 				wr.transform.parent = GameObject.Find (""+ClipController.idName).transform;
 			}else{
-				Instantiate (nameHouse, new Vector3 (posFirm.x + 2, posFirm.y + offsetY, posFirm.z), Quaternion.identity).name=""+ClipController.idName;
-				nameHouse.GetComponent<HouseFollowClip> ().enabled = false;
+				Instantiate (housePrefab, new Vector3 (posFirm.x + 2, posFirm.y + offsetY, posFirm.z), Quaternion.identity).name=""+ClipController.idName;
+				housePrefab.GetComponent<HouseFollowClip> ().enabled = false;
 
 				listSlider.Add (GameObject.Find (""+ClipController.idName));
 
@@ -180,8 +180,8 @@ public class SliderMana : MonoBehaviour {
 
 			if(ClipController.idName%2==0){
 
-				Instantiate (nameHouse, new Vector3 (posFirmFirst.x - 2, posFirmFirst.y + offsetY, posFirmFirst.z), Quaternion.identity).name=""+ClipController.idName;
-				nameHouse.GetComponent<HouseFollowClip> ().enabled = false;
+				Instantiate (housePrefab, new Vector3 (posFirmFirst.x - 2, posFirmFirst.y + offsetY, posFirmFirst.z), Quaternion.identity).name=""+ClipController.idName;
+				housePrefab.GetComponent<HouseFollowClip> ().enabled = false;
 
 				listSlider.Add (GameObject.Find (""+ClipController.idName));
 
@@ -191,8 +191,8 @@ public class SliderMana : MonoBehaviour {
 				wr.transform.parent = GameObject.Find (""+ClipController.idName).transform;
 
 			}else{
-				Instantiate (nameHouse, new Vector3 (posFirmFirst.x + 2, posFirmFirst.y + offsetY, posFirmFirst.z), Quaternion.identity).name=""+ClipController.idName;
-				nameHouse.GetComponent<HouseFollowClip> ().enabled = false;
+				Instantiate (housePrefab, new Vector3 (posFirmFirst.x + 2, posFirmFirst.y + offsetY, posFirmFirst.z), Quaternion.identity).name=""+ClipController.idName;
+				housePrefab.GetComponent<HouseFollowClip> ().enabled = false;
 
 				listSlider.Add (GameObject.Find (""+ClipController.idName));
 

@@ -100,14 +100,14 @@ public class SoonItem : MonoBehaviour {
 		}
 	}
 
-	public void GetHouseFly(float offsetX, float offsetY, GameObject nameHouse){
+	public void GetHouseFly(float offsetX, float offsetY, GameObject housePrefab){
 		GameObject f = GameObject.Find (""+0);
 		Vector3 posFirm = f.transform.position;
 		ClipController.idName+=1;
 
 		if(ClipController.idName%2==0){
 
-			Instantiate (nameHouse, new Vector3 (posFirm.x - 2, posFirm.y + offsetY + 1, posFirm.z), Quaternion.identity).name=""+ClipController.idName;
+			Instantiate (housePrefab, new Vector3 (posFirm.x - 2, posFirm.y + offsetY + 1, posFirm.z), Quaternion.identity).name=""+ClipController.idName;
 			GameObject.Find (""+ClipController.idName).GetComponent<HouseFollowClip> ().enabled = false;
 
 			listSoon.Add (GameObject.Find (""+ClipController.idName));
@@ -117,7 +117,7 @@ public class SoonItem : MonoBehaviour {
 			wr = Instantiate(wingRight, new Vector3 (posFirm.x + 1.1f * offsetX - 2, posFirm.y + offsetY + 1, posFirm.z), Quaternion.identity);
 			wr.transform.parent = GameObject.Find (""+ClipController.idName).transform;
 		}else{
-			Instantiate (nameHouse, new Vector3 (posFirm.x + 2, posFirm.y + offsetY + 1, posFirm.z), Quaternion.identity).name=""+ClipController.idName;
+			Instantiate (housePrefab, new Vector3 (posFirm.x + 2, posFirm.y + offsetY + 1, posFirm.z), Quaternion.identity).name=""+ClipController.idName;
 			GameObject.Find (""+ClipController.idName).GetComponent<HouseFollowClip> ().enabled = false;
 
 			listSoon.Add (GameObject.Find (""+ClipController.idName));
